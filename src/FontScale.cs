@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class FontScale : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		// Scales the font to the screen height against a 1920 px reference, e.g. 40 at 960 px high
+		// becomes 80.
+		float scaleFactor = (float)1920 / (float)Screen.height;
+
+		print(scaleFactor + " scaleFactor");
+		float fontSize = GetComponent<GUIText>().fontSize;
+		print(fontSize + " fontSize");
+		GetComponent<GUIText>().fontSize = (int)(fontSize * scaleFactor);
+		print((int)(fontSize * scaleFactor) +" total");
+
+	}
+}
