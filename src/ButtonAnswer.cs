@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class ButtonAnswer : MonoBehaviour
 {
-    private Block pBlock;
+    private BlockUI pBlock;
     private int type;
     private bool down;
     private bool answered;
@@ -18,7 +18,7 @@ public class ButtonAnswer : MonoBehaviour
     {
         down=false;
         answered=false;
-        this.pBlock = GetComponentInParent<Block>();
+        this.pBlock = GetComponentInParent<BlockUI>();
         // The object named "Bg A1" is answer slot 1; every other name counts as slot 2.
         if(this.gameObject.name=="Bg A1")
         {
