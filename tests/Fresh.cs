@@ -8,8 +8,12 @@ using Xunit;
 /// <summary>Puts the engine stand-in, the saved prefs and the statics that tests rely on back to a first run.</summary>
 public static class Fresh
 {
+    /// <summary>What the game and the stand-ins printed since the last reset.</summary>
+    public static System.IO.StringWriter Output;
+
     public static void Reset()
     {
+        System.Console.SetOut(Output = new System.IO.StringWriter());
         EngineHost.Reset();
         PlayerPrefs.DeleteAll();
         Screen.width = 1080;
