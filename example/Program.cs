@@ -20,7 +20,11 @@ public static class Program
     {
         Start(args.Length > 0 ? args[0] : "Game", args.Length > 1 ? args[1] : null);
         string line;
-        while ((line = Console.ReadLine()) != null) Run(line);
+        while ((line = Console.ReadLine()) != null)
+        {
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine(e); }
+        }
     }
 
     /// <summary>An opponent's participant id makes the round a multiplayer one, as the main menu would.</summary>
@@ -71,6 +75,7 @@ public static class Program
             case "load":
                 SceneManager.LoadScene(rest);
                 EngineHost.Step(0);
+                EngineHost.Step(Frame);
                 break;
             case "show":
                 GameObject[] from = rest == "" ? SceneManager.GetActiveScene().GetRootGameObjects() : new[] { GameObject.Find(rest) };
@@ -117,12 +122,14 @@ public static class Program
         Toggle toggle = go.GetComponent<Toggle>();
         InputField field = go.GetComponent<InputField>();
         GUIText guiText = go.GetComponent<GUIText>();
+        Renderer renderer = go.GetComponent<Renderer>();
         if (text != null) line += " text=\"" + text.text + "\" " + text.color;
         if (image != null) line += " image=" + (image.sprite == null ? "none" : image.sprite.name) + " " + image.color;
         if (button != null) line += " enabled=" + button.enabled + " interactable=" + button.interactable;
         if (toggle != null) line += " isOn=" + toggle.isOn;
         if (field != null) line += " input=\"" + field.text + "\"";
         if (guiText != null) line += " fontSize=" + guiText.fontSize;
+        if (renderer != null) line += " renderer=" + (renderer.enabled ? renderer.material.color.ToString() : "off");
         return line;
     }
 }

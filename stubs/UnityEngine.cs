@@ -525,13 +525,13 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName)
         {
             if (EngineHost.scenes.ContainsKey(sceneName)) EngineHost.pendingScene = sceneName;
-            else Console.WriteLine("Scene '" + sceneName + "' couldn't be loaded: it is not in the build settings.");
+            else Console.WriteLine("Scene " + sceneName + " couldn't be loaded: it is not in the build settings.");
         }
 
         public static void LoadScene(int sceneBuildIndex)
         {
             string name = EngineHost.scenes.Where(s => s.Value.Key == sceneBuildIndex).Select(s => s.Key).FirstOrDefault();
-            LoadScene(name ?? "#" + sceneBuildIndex);
+            LoadScene(name ?? "with build index " + sceneBuildIndex);
         }
 
         public static Scene GetActiveScene() { return EngineHost.activeScene; }
