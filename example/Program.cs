@@ -141,6 +141,7 @@ public static class Scenes
     {
         EngineHost.AddScene("Game", 1, () => BuildGame(false));
         EngineHost.AddScene("Classic", 2, () => BuildGame(true));
+        EngineHost.AddScene("Sample", 3, BuildSample);
     }
 
     private static GameObject Make(string name, GameObject parent = null, float y = 0)
@@ -250,5 +251,41 @@ public static class Scenes
         GameObject title = Make("Title");
         title.AddComponent<GUIText>().fontSize = 40;
         title.AddComponent<FontScale>();
+    }
+
+    /// <summary>The notification sample's controls under one canvas.</summary>
+    private static void BuildSample()
+    {
+        GameObject canvas = Make("Canvas");
+        canvas.AddComponent<Canvas>();
+        GameObject email = Make("Email", canvas);
+        email.AddComponent<InputField>();
+        Make("Incorrect", email);
+        ValidatedInputField validated = email.AddComponent<ValidatedInputField>();
+        validated.RequiredPattern = @"^[^@\s]+@[^@\s]+\.[^@\s]+$";
+        email.AddComponent<RememberValueInputField>();
+
+        Button send = MakeButton("Send", canvas, () => Debug.Log("[Sample] send to " + validated.text));
+        MakeText("Text", send.gameObject).text = "Send";
+        send.gameObject.AddComponent<ValidatedInputDependent>().ValidatedInputFields = new[] { validated };
+        send.gameObject.AddComponent<ButtonHelper>();
+
+        GameObject remember = Make("Remember", canvas);
+        remember.AddComponent<Toggle>();
+        remember.AddComponent<RememberValueToggle>();
+
+        GameObject prefabs = Make("Prefabs");
+        Popup popup = Make("Popup", prefabs).AddComponent<Popup>();
+        popup.ItemPrefab = MakeButton("Item", prefabs, null).gameObject;
+        MakeText("Text", popup.ItemPrefab);
+        prefabs.SetActive(false);
+        MakeButton("More", canvas, null).gameObject.AddComponent<MoreButton>().PopupPrefab = popup.gameObject;
+        MoreButton.FindInstance().MenuItems = new[] {
+            new MoreButton.PopupMenuItem("About", () => Debug.Log("[Sample] About")),
+            new MoreButton.PopupMenuItem("Help", () => Debug.Log("[Sample] Help")) };
+
+        Make("Status", canvas).AddComponent<WaitForInitialized>();
+        MakeText("Text", GameObject.Find("Canvas/Status")).text = "Notifications ready";
+        MakeButton("Initialize", canvas, () => UTNotifications.Manager.Instance.Initialize());
     }
 }
