@@ -163,7 +163,6 @@ namespace UnityEngine
         public Vector3 localPosition;
 
         public Transform parent { get; private set; }
-        public int childCount { get { return children.Count; } }
 
         public Vector3 position
         {
@@ -202,7 +201,7 @@ namespace UnityEngine
         public bool enabled
         {
             get { return isEnabled; }
-            set { isEnabled = value; if (!(gameObject is null)) EngineHost.Sync(gameObject); }
+            set { isEnabled = value; EngineHost.Sync(gameObject); }
         }
     }
 
@@ -266,7 +265,7 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 foreach (GameObject go in roots.Where(go => !go.keep).ToList()) Destroy(go);
-                activeScene = new Scene(name, scenes[name].Key);
+                activeScene = new Scene(name);
                 building++;
                 try { scenes[name].Value(); } finally { building--; }
                 foreach (GameObject go in roots.ToList()) Sync(go);
@@ -512,9 +511,8 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        public Scene(string name) { this.name = name; }
         public string name { get; }
-        public int buildIndex { get; }
         /// <summary>The stand-in has one scene, so kept (DontDestroyOnLoad) objects are listed too.</summary>
         public GameObject[] GetRootGameObjects() { return EngineHost.roots.ToArray(); }
     }
