@@ -83,7 +83,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
             get { return active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); }

@@ -160,7 +160,7 @@ public class GameTests
         int right = Row(5).getAnswer();
         Answer(5, false);
         Run("wait 0.4");
-        Assert.False(GameScene.instance.gameOverScreen.activeSelf);
+        Assert.Null(GameObject.Find("GameOverPanel"));
         Run("wait 0.2");
 
         Assert.Equal(("1", sum + " = "), (Text("GameOverPanel/FinalScore").text, Text("GameOverPanel/MissedSum").text));
