@@ -30,8 +30,11 @@ public class ButtonAnswer : MonoBehaviour
 
     void Update ()
     {
-        // The miss check fires once per pass, since it disables the row; answered is cleared for
-        // the row's next pass.
+        // The miss check fires once per pass, since it disables the row. A row answered on this pass
+        // is disabled already, so answered is cleared while it is disabled, for the row's next pass.
+        if(!pBlock.getEnabled()){
+            answered=false;
+        }
         if(transform.position.y<-5.9 && pBlock.getEnabled()){
                 pBlock.setEnabled(false);
             if(!answered){

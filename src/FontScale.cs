@@ -5,8 +5,8 @@ public class FontScale : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Scales the font to the screen height against a 1920 px reference, e.g. 40 at 960 px high
-		// becomes 80.
-		float scaleFactor = (float)1920 / (float)Screen.height;
+		// becomes 20.
+		float scaleFactor = (float)Screen.height / (float)1920;
 
 		print(scaleFactor + " scaleFactor");
 		float fontSize = GetComponent<GUIText>().fontSize;

@@ -158,9 +158,10 @@ public class GameScene : MonoBehaviour {
 			MultiplayerData mpData = new MultiplayerData();
 			mpData.tag = "GameOver"; //end game event
 			mpData.message = scoreNum.ToString();
-			// Sends the final score to the other player as a "GameOver" message, and the flag is
-			// then cleared. Multiplayer rounds skip local scores, best score, leaderboard and ads.
-			GPGMultiplayer.sendUnreliableRealtimeMessage(Util.playerId,Util.ObjectToByteArray(mpData));
+			// Sends the final score reliably to the other player as a "GameOver" message, as it is
+			// never resent once the flag is cleared. Multiplayer rounds skip local scores, best
+			// score, leaderboard and ads.
+			GPGMultiplayer.sendReliableRealtimeMessage(Util.playerId,Util.ObjectToByteArray(mpData));
 			gameOverMultiScreen.SetActive(true);
 			updateStat(true);
 			Util.isMultiplayer = false;

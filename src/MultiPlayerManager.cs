@@ -13,7 +13,7 @@ public class MultiPlayerManager {
 	public void MultiplayerStarted(){
 		MultiplayerData mpData = new MultiplayerData();
 		mpData.tag = "Start";
-		GPGMultiplayer.sendUnreliableRealtimeMessage(Util.playerId,Util.ObjectToByteArray(mpData));
+		GPGMultiplayer.sendReliableRealtimeMessage(Util.playerId,Util.ObjectToByteArray(mpData));
 		Util.sentMultiPlayerStart = true;
 	}
 }

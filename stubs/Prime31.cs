@@ -46,7 +46,16 @@ namespace Prime31
         /// <summary>Every message sent, oldest first, for tests to read.</summary>
         public static readonly List<KeyValuePair<string, byte[]>> sentMessages = new List<KeyValuePair<string, byte[]>>();
 
+        /// <summary>Set only by a test: the network then drops every unreliable message.</summary>
+        public static bool dropUnreliable;
+
         public static void sendUnreliableRealtimeMessage(string participantId, byte[] message)
+        {
+            if (dropUnreliable) return;
+            sendReliableRealtimeMessage(participantId, message);
+        }
+
+        public static void sendReliableRealtimeMessage(string participantId, byte[] message)
         {
             sentMessages.Add(new KeyValuePair<string, byte[]>(participantId, message));
             Debug.Log("[Multiplayer] sent " + message.Length + " bytes to " + participantId);

@@ -30,6 +30,7 @@ public static class Fresh
         PlayGameServices.signedIn = false;
         TwitterAndroid.loggedIn = false;
         GPGMultiplayer.sentMessages.Clear();
+        GPGMultiplayer.dropUnreliable = false;
         Tapdaq.AdManager.videoReady = Tapdaq.AdManager.interstitialReady = false;
         PollfishEventListener.surveyReceived = false;
         UTNotifications.Manager.Instance = new UTNotifications.Manager();

@@ -140,6 +140,22 @@ public class GameTests
     }
 
     [Fact]
+    public void AClassicRowAnsweredOnOnePassIsMissedOnItsNext()
+    {
+        PlayerPrefs.SetInt("level", 2);
+        Begin("Classic");
+        // The right answer on "Bg A1", whose miss check runs first.
+        while (Row(4).getAnswer() != 1) Row(4).setQuestion();
+        for (int i = 4; i <= 10; i++) Run("tap QuestionRow" + i + "/Bg A" + Slot(i, true));
+        Run("wait 2.5");
+        for (int i = 1; i <= 3; i++) Run("tap QuestionRow" + i + "/Bg A" + Slot(i, true));
+        Run("wait 1");
+        while (!GameScene.gameOver && Y("QuestionRow4") >= -5.9f) Run("wait 0.0167");
+        Run("wait 0.0167");
+        Assert.Equal((10, true, true), (GameScene.scoreNum, GameScene.gameOver, Y("QuestionRow4") < -5.9f));
+    }
+
+    [Fact]
     public void EveryTwentyPointsAMessageShowsForTwoSeconds()
     {
         Begin();
@@ -259,6 +275,7 @@ public class GameTests
     [Fact]
     public void AMultiplayerRoundTellsTheOpponentAndKeepsNoLocalScore()
     {
+        GPGMultiplayer.dropUnreliable = true;
         Begin("Game", "opponent-7");
         Assert.Equal("opponent-7", GPGMultiplayer.sentMessages[0].Key);
         Assert.Equal("Start", Util.ByteArrayToObject(GPGMultiplayer.sentMessages[0].Value).tag);
@@ -290,7 +307,7 @@ public class GameTests
     {
         Screen.height = 960;
         Begin();
-        Assert.Equal(80, GameObject.Find("Title").GetComponent<GUIText>().fontSize);
+        Assert.Equal(20, GameObject.Find("Title").GetComponent<GUIText>().fontSize);
         Run("load Game");
         Run("wait 0.05");
         Assert.Single(SceneManager.GetActiveScene().GetRootGameObjects(), go => go.name == "Keeper");
