@@ -60,13 +60,13 @@ public class ButtonAnswerUI : MonoBehaviour {
 				GetComponent<Image>().color = colorCorrect;
 				pBlock.setEnabled (false);
 				GameScene.scoreNum++;
-				GameScene.instance.scoreText.text = "" + (int)GameScene.scoreNum;
+				GameScene.instance.scoreText.text = "" + GameScene.scoreNum;
 				playAnswerSFX();
 			} else if (pBlock.getAnswer () == 2 && type == 2) {
 				GetComponent<Image>().color = colorCorrect;
 				pBlock.setEnabled (false);
 				GameScene.scoreNum++;
-				GameScene.instance.scoreText.text = "" + (int)GameScene.scoreNum;
+				GameScene.instance.scoreText.text = "" + GameScene.scoreNum;
 				playAnswerSFX();
 			} else {
 				GameScene.instance.soundSFX(GameScene.instance.wrongAnsClip);

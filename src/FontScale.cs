@@ -6,7 +6,7 @@ public class FontScale : MonoBehaviour {
 	void Start () {
 		// Scales the font to the screen height against a 1920 px reference, e.g. 40 at 960 px high
 		// becomes 20.
-		float scaleFactor = (float)Screen.height / (float)1920;
+		float scaleFactor = Screen.height / 1920f;
 
 		print(scaleFactor + " scaleFactor");
 		float fontSize = GetComponent<GUIText>().fontSize;

@@ -51,7 +51,7 @@ public class GameScene : MonoBehaviour {
 
 	// Use this for initialization
 	void  Start () {
-		scaleFactor = (float)1920 / (float)Screen.height;
+		scaleFactor = 1920f / Screen.height;
 		instance = this;
 		isBest = false;
 		playTime = 0;
@@ -254,11 +254,11 @@ public class GameScene : MonoBehaviour {
 
 	void postScore(int bestNum){
 		if (speed == 0.6f) {
-			PlayGameServices.submitScore(Constants.easy_leaderBoard,(long)bestNum,"");
+			PlayGameServices.submitScore(Constants.easy_leaderBoard,bestNum,"");
 		} else if (speed == 1.2f) {
-			PlayGameServices.submitScore(Constants.medium_leaderBoard,(long)bestNum,"");
+			PlayGameServices.submitScore(Constants.medium_leaderBoard,bestNum,"");
 		} else if (speed == 1.8f) {
-			PlayGameServices.submitScore(Constants.hard_leaderBoard,(long)bestNum,"");
+			PlayGameServices.submitScore(Constants.hard_leaderBoard,bestNum,"");
 		}
 	}
 	
