@@ -248,11 +248,10 @@ public class Util {
     /// </summary>
     public static Vector3 byteToVector(byte[] data)
     {
-        byte[] temp = data;
         Vector3 tempVect = Vector3.zero;
-        tempVect.x = BitConverter.ToSingle(temp, 0);
-        tempVect.y = BitConverter.ToSingle(temp, sizeof(float));
-        tempVect.z = BitConverter.ToSingle(temp, sizeof(float) * 2);
+        tempVect.x = BitConverter.ToSingle(data, 0);
+        tempVect.y = BitConverter.ToSingle(data, sizeof(float));
+        tempVect.z = BitConverter.ToSingle(data, sizeof(float) * 2);
         return tempVect;
     }
 
@@ -291,8 +290,7 @@ public class Util {
             binForm.Binder = new MultiplayerBinder();
             memStream.Write(arrBytes, 0, arrBytes.Length);
             memStream.Seek(0, SeekOrigin.Begin);
-            var obj = (MultiplayerData)binForm.Deserialize(memStream);
-            return obj;
+            return (MultiplayerData)binForm.Deserialize(memStream);
         }
     }
 
@@ -317,8 +315,7 @@ public class Util {
             binForm.Binder = new MultiplayerBinder();
             memStream.Write(arrBytes, 0, arrBytes.Length);
             memStream.Seek(0, SeekOrigin.Begin);
-            var obj = (List<MultiplayerScoreData>)binForm.Deserialize(memStream);
-            return obj;
+            return (List<MultiplayerScoreData>)binForm.Deserialize(memStream);
         }
     }
 
