@@ -77,8 +77,8 @@ public class BlockUI : MonoBehaviour
         }
 
         if(!GameScene.gameOver && GameScene.gameStart){
-            Vector3 sendDownWord = new Vector3(0, -1.0f, 0);
-            transform.Translate(sendDownWord*GameScene.speed *Time.smoothDeltaTime);
+            Vector3 downward = new Vector3(0, -1.0f, 0);
+            transform.Translate(downward*GameScene.speed *Time.smoothDeltaTime);
         }
 
         // Past y = -6 the row is reset and moved to the top; this must be below ButtonAnswer's

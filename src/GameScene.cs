@@ -335,9 +335,9 @@ public class GameScene : MonoBehaviour {
 
 	}
 
-	public void showAchievementBanner(string achievemnetName){
+	public void showAchievementBanner(string achievementName){
 		achievementBanner.SetActive(true);
-		achNameTxt.text = achievemnetName;
+		achNameTxt.text = achievementName;
 		StartCoroutine(hideAchievementBanner(3));
 	}
 
